@@ -64,10 +64,7 @@ public abstract class ActionTrigger : BaseMono
 	activeColliderCount ++;
 }
 	
-	/// <summary>
-	/// Unity never calls this name by itself, so the count only drops if something calls it.
-	/// </summary>
-	void OnTriggerExit2( Collider other ) {
+	void OnTriggerExit( Collider other ) {
 		
 		
 		if(other != null) Debug.Log("Exit trigger " +activeColliderCount+" "+other.name);

@@ -39,10 +39,10 @@ public class MoveScript : BaseMono
 		Vector3 newPosition = pTransform.position;
 		
 		float time = Time.time - startTime;
-		// The lerp runs from pauseAtStart to pauseAtStart + travelTime after startTime. Once
-		// pauseAtEnd has also passed, the two ends swap and the clock restarts, so the object goes
-		// back and forth.
-		if (time >= pauseAtStart && time < pauseAtStart + travelTime)
+		// The lerp runs from pauseAtStart to pauseAtStart + travelTime after startTime; before that
+		// Lerp clamps to the start. Once pauseAtEnd has also passed, the two ends swap and the clock
+		// restarts, so the object goes back and forth.
+		if (time < pauseAtStart + travelTime)
 		{
 			newPosition = Vector3.Lerp(startPosition, endPosition, (time - pauseAtStart) / travelTime);
 		}

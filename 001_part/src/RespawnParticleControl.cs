@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Public no-argument entry point; the body performs no action when called.
+/// Emits a burst of particles when GameLord respawns a StopMan here.
 /// </summary>
 public class RespawnParticleControl : MonoBehaviour {
 	public void Respawn () {
+		particleEmitter.Emit();
 	}
 }

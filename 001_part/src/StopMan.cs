@@ -69,7 +69,15 @@ public class StopMan : BaseMono {
 	private void OnDrawGizmos () {
 		Gizmos.DrawLine(ray.origin,-ray.direction*0.75f);
 	}
-	private void FixedUpdate2 () {
+	private void Update () {
+		if (Input.GetKeyDown(jumpKey)) {
+			jumpIsPressed = true;
+		}
+		if (Input.GetKeyDown(stopKey)) {
+			Freeze();
+		}
+	}
+	private void FixedUpdate () {
 		if (Input.GetKey(leftKey)) {
 			speedLeft = Mathf.Min(speedLeft + Time.fixedDeltaTime * acceleration, maxSpeed);
 		}
@@ -98,8 +106,8 @@ public class StopMan : BaseMono {
 			speedUp -= Time.fixedDeltaTime * gravity;
 		}
 		
-		// Opposite keys cancel out; speedLeft 3 and speedRight 1 give x = 2.
-		Vector3 v3 = new Vector3(speedLeft-speedRight,speedUp,0.0f);
+		// Opposite keys cancel out; speedLeft 3 and speedRight 1 give x = -2.
+		Vector3 v3 = new Vector3(speedRight-speedLeft,speedUp,0.0f);
 		
 		// Speed becomes this step's displacement; 5 units/s at 0.02 s per step moves 0.1 units.
 		Vector3 frameVelocity = v3 * Time.fixedDeltaTime;
