@@ -129,7 +129,7 @@ public static class Engine
 
 	internal static void Enable(GameObject go)
 	{
-		foreach (MonoBehaviour behaviour in go.Tree().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
+		foreach (MonoBehaviour behaviour in go.transform.GetComponentsInChildren<MonoBehaviour>())
 			if (behaviour.enabled)
 				Send(behaviour, "OnEnable", null);
 	}
