@@ -118,7 +118,6 @@ public static class Levels
 		lord.spawnPoint = spawnPoint.transform;
 		lord.nextLevel = 2;
 		lord.maxRespawns = 0;
-		lord.livesRemaining = 3;
 
 		Box(Make("Floor", 8, -1), 40, 1, false);
 		ActionTriggerButton buttonA = Button("ButtonA", 3);

@@ -126,7 +126,7 @@ public class Transform : Component
 	Transform up;
 	Vector3 local;
 	internal readonly List<Transform> children = new List<Transform>();
-	public Quaternion rotation { get; set; }
+	public Quaternion rotation { get; set; } = Quaternion.identity;
 
 	public Vector3 position
 	{
@@ -150,5 +150,5 @@ public class Transform : Component
 	public bool IsChildOf(Transform parent) => (object)this == parent || (up is not null && up.IsChildOf(parent));
 	public Vector3 TransformPoint(Vector3 position) => this.position + position;
 	public Vector3 InverseTransformPoint(Vector3 position) => position - this.position;
-	public void Translate(Vector3 translation) => position += translation;
+	public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? rotation * translation : translation;
 }

@@ -185,6 +185,11 @@ public class GameTests
 			Assert.Equal(2, Application.loadedLevel);
 		}
 		Load(1);
+		Get<ActionTrigger>("EndPoint").BroadcastMessage("OnTriggerEnter", Get<Collider>("Floor"));
+		Teleport(18);
+		Frames(2);
+		Assert.Equal(2, Application.loadedLevel);
+		Load(1);
 		Teleport(-6);
 		Frames(5);
 		Assert.Equal(1, Application.loadedLevel);
@@ -229,6 +234,7 @@ public class GameTests
 	{
 		Load(1);
 		Transform platform = Find("Platform").transform;
+		platform.rotation = Quaternion.AngleAxis(180, Vector3.forward);
 		Teleport(9);
 		float highest = 0;
 		for (int i = 0; i < 80; i++)

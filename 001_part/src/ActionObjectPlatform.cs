@@ -74,13 +74,18 @@ public class ActionObjectPlatform : ActionObject
 					if (platformPingPongs)
 						currentlyPonging = false;
 					currentLocation = 0;
+					if (!platformPlaysMoreThanOnce)
+					{
+						this.enabled = false;
+						return;
+					}
 				}
 			}
 			destination = locationPoints[currentLocation];
 		}
 		// Moves at a fixed speed toward the target; a step longer than the threshold radius can
 		// overshoot and jitter.
-		pTransform.Translate((destination - pTransform.position).normalized * Time.fixedDeltaTime * travelSpeed);
+		pTransform.Translate((destination - pTransform.position).normalized * Time.fixedDeltaTime * travelSpeed, Space.World);
 	}
 		
 	

@@ -10,5 +10,10 @@ public class ActionTriggerEndPoint : ActionTrigger
 			
 	}
 	
+	public override void OnTriggerEnterAgain( Collider other )
+	{
+		OnTriggerEnterFirst(other);
+	}
+	
 	public override void OnTriggerExitLast( Collider other ) { }
 }

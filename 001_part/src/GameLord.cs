@@ -47,8 +47,8 @@ public class GameLord : BaseMono
 	public void Respawn()
 	{
 		// With no lives left, the oldest pooled StopMan is retired and its life is returned before
-		// a new one is spent.
-		if (livesRemaining == 0)
+		// a new one is spent. At Start the pool is empty and there is none to retire.
+		if (livesRemaining == 0 && stopMen != null && stopMen.Length > 0)
 		{
 			FreeUpOne();
 		}
