@@ -17,9 +17,8 @@ public class ActionObjectArrow : ActionObject
 		
 		// If no StopMan exists, player keeps its old value.
 		StopMan man = FindObjectOfType(typeof(StopMan)) as StopMan;
-			if (man != null)
-		
-		player = ((Component)man).transform;
+		if (man != null)
+			player = man.transform;
 			
 	}
 	

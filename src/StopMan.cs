@@ -23,8 +23,8 @@ public class StopMan : BaseMono {
 	public float deceleration;
 	protected bool isDucking;
 	protected bool isGrounded;
-	Transform[] tbs;
-	Vector3[] tbs_scales;
+	Transform[] boxes;
+	Vector3[] boxSizes;
 	Collider kzz_collider;
 	Rigidbody kzz_rigid;
 	
@@ -44,11 +44,11 @@ public class StopMan : BaseMono {
 		// Child box sizes are saved and the boxes removed, so the moving character is not solid;
 		// Freeze rebuilds them at these sizes.
 		BoxCollider[] list = GetComponentsInChildren<BoxCollider>();
-		tbs = new Transform[list.Length];
-		tbs_scales = new Vector3[list.Length];
+		boxes = new Transform[list.Length];
+		boxSizes = new Vector3[list.Length];
 		for (int i=0;i<list.Length;i++) {
-			tbs[i] = list[i].transform;
-			tbs_scales[i] = list[i].size;
+			boxes[i] = list[i].transform;
+			boxSizes[i] = list[i].size;
 			Destroy(list[i]);
 		}
 		// A trigger reports overlaps without blocking movement, centered 0.8 units above the
@@ -107,10 +107,10 @@ public class StopMan : BaseMono {
 		}
 		
 		// Opposite keys cancel out; speedLeft 3 and speedRight 1 give x = -2.
-		Vector3 v3 = new Vector3(speedRight-speedLeft,speedUp,0.0f);
+		Vector3 velocity = new Vector3(speedRight-speedLeft,speedUp,0.0f);
 		
 		// Speed becomes this step's displacement; 5 units/s at 0.02 s per step moves 0.1 units.
-		Vector3 frameVelocity = v3 * Time.fixedDeltaTime;
+		Vector3 frameVelocity = velocity * Time.fixedDeltaTime;
 		
 		CollisionFlags whichSide = pControl.Move(frameVelocity);
 		
@@ -146,22 +146,20 @@ public class StopMan : BaseMono {
 		if (l!=null) {
 			l.color = Color.red;
 		}
-		float _height = pCharControl.height;
-		Vector3 _center = pCharControl.center;
 		// Trims the capsule; height 2 at center 1 moves the bottom from 0 to 0.3 and the top from
 		// 2 to 2.1.
-		pCharControl.height = _height - 0.2f;
-		pCharControl.center = _center + Vector3.up *0.2f;
+		pCharControl.height -= 0.2f;
+		pCharControl.center += Vector3.up *0.2f;
 		AnimationController ac = GetComponent(typeof(AnimationController)) as AnimationController;
 		if (ac!=null) {
 			ac.enabled = false;
 		}
 		headBox.active = true;
 		headBox.AddComponent(typeof(BoxCollider));
-		for (int i=0;i<tbs.Length;i++) {
-			BoxCollider b = tbs[i].gameObject.AddComponent(typeof(BoxCollider)) as BoxCollider;
+		for (int i=0;i<boxes.Length;i++) {
+			BoxCollider b = boxes[i].gameObject.AddComponent(typeof(BoxCollider)) as BoxCollider;
 			if (b!=null) {
-				b.size = tbs_scales[i];
+				b.size = boxSizes[i];
 			}
 			else {
 				Debug.LogError("FAIL");
